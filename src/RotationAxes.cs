@@ -1,0 +1,10 @@
+using System;
+using UnityEngine;
+
+[System.Serializable]
+public enum RotationAxes
+{
+	MouseXAndY = 0,
+	MouseX = 1,
+	MouseY = 2
+}
