@@ -794,8 +794,8 @@ public partial class systemNightmare : MonoBehaviour {
         if (lightFxCount < lightFxCeil) {
             lightFxTrollCount += Time.deltaTime;
             if (lightFxTrollCount >= trollLightRate) {
-                lightMainComp.intensity = sysRandom.Range((int)trollLightIntFloor, (int)trollLightIntCeil);
-                lightAuxComp.intensity = sysRandom.Range((int)trollLightIntFloor, (int)trollLightIntCeil);
+                lightMainComp.intensity = sysRandom.Range(trollLightIntFloor, trollLightIntCeil);
+                lightAuxComp.intensity = sysRandom.Range(trollLightIntFloor, trollLightIntCeil);
                 lightFxTrollCount = 0;
             }
         } else {

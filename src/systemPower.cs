@@ -45,8 +45,8 @@ public class systemPower : MonoBehaviour
 
 		hasPower = true; //ready to go
 
-		// Adds onto a static value that Start does not reset. With the defaults one call adds 3*2
-		// + 4*2 + 3 + 0.5 = 17.5.
+		// Starts from 0 each night. With the defaults this comes to 3*2 + 4*2 + 3 + 0.5 = 17.5.
+		consPtsCeil = 0;
 		consPtsCeil += consLights*2; //times two because there are two sides
 		consPtsCeil += consDoor*2; //times two because there are two sides
 		consPtsCeil += consCameras;
@@ -67,6 +67,7 @@ public class systemPower : MonoBehaviour
 			hasPower = false;
 
 		//dev report -- last thing so both are guaranteed fresh
+		reportFrames++;
 		if(reportFrames >= devReport)
 		{
 			if (hasPower)
