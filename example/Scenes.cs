@@ -178,6 +178,7 @@ public static class Scenes
         StereoRig(false);
         VrRig(false);
         GoldenKill("animGoldenFreddyKill");
+        GoldenKill("animGoldenFreddyKillVR");
         GameObject lightMain = Obj("lightMain").Lamp(true, 1.2f);
         GameObject lightAux = Obj("lightAux").Lamp(true, 0.8f);
         GameObject monitor = Obj("titleMonitor").Rend();

@@ -234,6 +234,8 @@ public class systemGame : MonoBehaviour
 				Debug.Log("Game Finished: Proposing Party Time!");
 				difficultyLevel = 5;
 			}
+			// Counted again for the difficulty chosen above, so labelNight shows its next night.
+			initNightCounts();
 		} else if (caseStatement1 == 1) {
 			initNightCounts();
 			sysAnimatronics = (systemAnimatronics)GetComponent(typeof(systemAnimatronics));

@@ -275,7 +275,7 @@ namespace UnityEngine
                 Collider a = c.inside.collider, b = c.trigger.collider;
                 bool on = !c.ended && a && b && a.enabled && b.enabled;
                 if (on && !c.touching) { Message(c, "OnTriggerEnter"); c.touching = true; }
-                else if (on) Message(c, "OnTriggerStay");
+                if (on) Message(c, "OnTriggerStay");
                 else if (c.touching) { Message(c, "OnTriggerExit"); c.touching = false; }
                 if (c.ended) contacts.Remove(c);
             }
