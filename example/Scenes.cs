@@ -245,7 +245,7 @@ public static class Scenes
         GameObject indicator = Obj("monitorIndicator").Text("", false);
         foreach (bool vr in new[] { false, true })
         {
-            Obj(vr ? "monitorVR" : "monitor", null, 0, 1.2f, 0).Sound(Clip("cameraBlip", 0.4f)).Add<controllerSurveillance>(s =>
+            Obj(vr ? "monitorVR" : "monitor", null, 0, 1.2f, 0).Sound().Add<controllerSurveillance>(s =>
             {
                 s.isThisVR = vr;
                 s.backgroundPlane = background;
