@@ -123,7 +123,7 @@ public static class Scenes
             foreach (string screen in new[] { "sHsbsL", "sHsbsR", "sOuL", "sOuR", "sAnL", "sAnR", "sMono" })
                 parts[screen + tier] = Obj(screen + tier, rig, 0, 0, 0.5f).Rend(false);
         foreach (string label in new[] { "stereoLabel", "stereoIndicator", "qualityLabel", "qualityIndicator" })
-            parts[label] = Obj(label, rig, 0, 0.3f, 0.6f).Text(label == "stereoLabel" ? "3D" : label == "qualityLabel" ? "Quality" : "");
+            parts[label] = Obj(label, rig, 0, 0.3f, 0.6f).Text(label == "stereoLabel" ? "3D" : label == "qualityLabel" ? "Quality" : "", false);
         if (reticule) Obj("mainReticule", rig, 0, 0, 1).Hit();
         rig.Add<controllerStereoCamera>(s =>
         {

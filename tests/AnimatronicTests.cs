@@ -14,7 +14,7 @@ public class AnimatronicTests
     }
 
     /// <summary>Inspector values that send a figure from one state straight to another on its next tick.</summary>
-    private static dataAnimatronic Route(string figure, int from, int to)
+    internal static dataAnimatronic Route(string figure, int from, int to)
     {
         dataAnimatronic d = Play.Get<dataAnimatronic>(figure + "0" + from);
         d.positionNext = to;
