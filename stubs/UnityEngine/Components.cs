@@ -3,7 +3,6 @@
 // written from the scripts' call sites. The speaker's stand-in is one output line per sound.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -94,13 +93,13 @@ namespace UnityEngine
         public string text = string.Empty;
     }
 
+    /// <summary>Counts the bursts it was asked to play.</summary>
     public class ParticleSystem : Component
     {
-        public bool isPlaying;
         public int bursts;
 
-        public void Clear() { isPlaying = false; }
-        public void Play() { isPlaying = true; bursts++; }
+        public void Clear() { }
+        public void Play() { bursts++; }
     }
 
     public class AudioClip : Object
@@ -235,11 +234,5 @@ namespace UnityEngine
             a.state = new AnimationState(defaultClip);
             return a;
         }
-    }
-
-    /// <summary>Formats a value the way the host's output shows it.</summary>
-    internal static class Show
-    {
-        public static string Num(float f) { return f.ToString("0.###", CultureInfo.InvariantCulture); }
     }
 }

@@ -13,8 +13,6 @@ namespace UnityScript.Lang
 
         public static explicit operator Array(string[] values) { return new Array(values); }
 
-        public int length { get { return items.Count; } }
-
         public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
     }
 }
