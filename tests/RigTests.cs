@@ -130,6 +130,7 @@ public class RigTests
     {
         Play play = new Play(0, vr: true).Run("wait 0.1");
         Assert.Null(Play.Obj("_stereoCamera"));
+        Assert.Null(Play.Obj("cameraLeftMid"));
         play.Run("press Space\nwait 1");
         Assert.False(Play.Shown("titleFade"));
         play.Run("wait 3\npress Space\nwait 0.6");

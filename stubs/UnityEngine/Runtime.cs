@@ -263,7 +263,7 @@ namespace UnityEngine
         {
             obj.destroyed = true;
             GameObject go = obj as GameObject;
-            if (go == null) return;
+            if (ReferenceEquals(go, null)) return;
             foreach (Component c in go.components) c.destroyed = true;
             foreach (Transform child in go.transform.children) Kill(child.gameObject);
         }
