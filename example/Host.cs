@@ -35,20 +35,24 @@ public static class Host
     {
         string[] w = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
         if (w.Length == 0 || w[0].StartsWith("#")) return true;
-        switch (w[0])
+        try
         {
-            case "quit": return false;
-            case "wait": Wait(Num(w[1])); break;
-            case "press": Input.Press(Key(w[1])); Engine.Frame(); break;
-            case "hold": Input.Hold(Key(w[1])); break;
-            case "release": Input.Release(Key(w[1])); break;
-            case "mouse": Input.Mouse(Num(w[1]), Num(w[2]), w.Length > 3 ? Num(w[3]) : 0); break;
-            case "enter": Engine.SetContact(Find(w[1]), Find(w[2]), true); break;
-            case "exit": Engine.SetContact(Find(w[1]), Find(w[2]), false); break;
-            case "set": Set(Find(w[1]), w[2], string.Join(" ", w.Skip(3))); break;
-            case "show": Show(w.Length > 1 ? w[1] : null); break;
-            default: Engine.Output.WriteLine("unknown command: " + w[0]); break;
+            switch (w[0])
+            {
+                case "quit": return false;
+                case "wait": Wait(Num(w[1])); break;
+                case "press": Input.Press(Key(w[1])); Engine.Frame(); break;
+                case "hold": Input.Hold(Key(w[1])); break;
+                case "release": Input.Release(Key(w[1])); break;
+                case "mouse": Input.Mouse(Num(w[1]), Num(w[2]), w.Length > 3 ? Num(w[3]) : 0); break;
+                case "enter": Engine.SetContact(Find(w[1]), Find(w[2]), true); break;
+                case "exit": Engine.SetContact(Find(w[1]), Find(w[2]), false); break;
+                case "set": Set(Find(w[1]), w[2], string.Join(" ", w.Skip(3))); break;
+                case "show": Show(w.Length > 1 ? w[1] : null); break;
+                default: Engine.Output.WriteLine("unknown command: " + w[0]); break;
+            }
         }
+        catch (ArgumentException e) { Engine.Output.WriteLine(e.Message); }
         return !Application.quitRequested;
     }
 
@@ -111,6 +115,7 @@ public static class Host
         Light l = (Light)go.GetComponent(typeof(Light));
         if (l) s += " | light " + (l.enabled ? "on " : "off ") + l.intensity.ToString("0.##", CultureInfo.InvariantCulture);
         if (go.camera) s += " | camera " + (go.camera.enabled ? "on" : "off");
+        if (go.particleSystem) s += " | particles " + go.particleSystem.bursts + " bursts";
         foreach (AudioSource a in go.GetComponents(typeof(AudioSource)))
             if (a.isPlaying) s += " | sound " + a.clip.name + " playing";
         return s;
