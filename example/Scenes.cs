@@ -112,13 +112,13 @@ public static class Scenes
         return runner.Add<systemGame>(g => { g.isVirtualReality = VirtualReality; if (set != null) set(g); });
     }
 
-    /// <summary>The stereo camera rig: six cameras, 21 screens and the mode and quality labels.</summary>
+    /// <summary>The stereo camera rig: six cameras (eyes at separation 50%), 21 screens and the mode and quality labels.</summary>
     private static GameObject StereoRig(bool reticule)
     {
         GameObject rig = Obj("_stereoCamera", null, 0, 1.2f, 0);
         Dictionary<string, GameObject> parts = new Dictionary<string, GameObject>();
         foreach (string cam in new[] { "cameraLeft", "cameraRight", "cameraLeftMid", "cameraRightMid", "cameraLeftLow", "cameraRightLow" })
-            parts[cam] = Obj(cam, rig).Add<Camera>().gameObject;
+            parts[cam] = Obj(cam, rig, cam.Contains("Left") ? -0.05f : 0.05f).Add<Camera>().gameObject;
         foreach (string tier in new[] { "", "Mid", "Low" })
             foreach (string screen in new[] { "sHsbsL", "sHsbsR", "sOuL", "sOuR", "sAnL", "sAnR", "sMono" })
                 parts[screen + tier] = Obj(screen + tier, rig, 0, 0, 0.5f).Rend(false);
@@ -379,7 +379,7 @@ public static class Scenes
             foreach (string name in new[] { "Chica", "Bonnie", "Freddy" })
             {
                 GameObject kill = Obj("anim" + name + "Kill" + vr, null, 0, 1, 3).Rend(false)
-                    .Anim(name.ToLower() + "Kill", 1.5f, new AnimationEvent(1f, "playAudio")).Sound(Clip(name.ToLower() + "Scream", 1.2f));
+                    .Anim(name.ToLower() + "Kill", 1.5f, new AnimationEvent(0f, "playAudio")).Sound(Clip(name.ToLower() + "Scream", 1.2f));
                 GameObject jaw = Obj("anim" + name + "Kill" + vr + "Jaw", kill).Rend(false);
                 GameObject head = Obj("anim" + name + "Kill" + vr + "Head", kill).Rend(false);
                 GameObject glow = Obj("anim" + name + "Kill" + vr + "Light", kill).Lamp(false, 3);
@@ -389,6 +389,7 @@ public static class Scenes
                     c.objectHead = head;
                     c.objectLight = glow;
                     c.beginAtZ = 0.6f;
+                    c.doAnimAudio = false;
                 });
             }
         GoldenKill("animGoldenFreddyKill");

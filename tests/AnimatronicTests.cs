@@ -68,6 +68,7 @@ public class AnimatronicTests
         Assert.True(play.Logged("[sound] animBonnieKill: bonnieScream"));
         Assert.NotEqual(0f, Play.Obj("animBonnieKillHead").transform.localEulerAngles.y);
         Assert.True(play.Until(() => Application.loadedLevel == 3, 4));
+        Assert.Equal(1, play.Count("[sound] animBonnieKill: bonnieScream"));
         Assert.True(play.Until(() => Application.loadedLevel == 0, 8.6f));
     }
 
