@@ -316,9 +316,9 @@ public partial class systemNightmare : MonoBehaviour {
                 } else tmpType = "cam seven, nightmare " + nightmareCamera + " (" + nightmareCamera + ")";
                 break;
             case 13:
-                // Skipped while any death check holds a timer, so the purple check never
-                // overwrites an activity or sequence hold.
-                if (deathTimer == 0) {
+                // Skipped while any death check still holds time on its timer, so the purple
+                // check never overwrites an activity or sequence hold.
+                if (deathTimer <= 0) {
                     nightmarePurpleFreddy(true);
                     deathTimer = 15;
                     deathObjective = "purple";

@@ -97,6 +97,8 @@ public class NightmareTests
         play.Run("wait 18");
         Assert.Equal(1, systemGame.gameState);
         Assert.False(Play.Shown("pfMain"));
+        Play.Get<systemNightmare>("_ScriptRunner").lockNightmare = 13;
+        Assert.True(play.Until(() => Play.Shown("pfMain"), 10));
     }
 
     [Fact]
