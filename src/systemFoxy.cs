@@ -67,9 +67,9 @@ public class systemFoxy : MonoBehaviour {
 		killAttemptCount    = 0;
 		killThreshold       = 6;
 		killLight.enabled   = false;
-		// Splits the comma-separated names; each entry must name an existing object with a
-		// dataAnimatronic component, or the lookup below fails.
-		conflictAnimList    = (UnityScript.Lang.Array)conflictAnims.Split(((char) ","[0]));
+		// Splits the comma-separated names, dropping empty ones, so an empty list checks no one;
+		// each entry must name an existing object with a dataAnimatronic component.
+		conflictAnimList    = (UnityScript.Lang.Array)conflictAnims.Split(new char[] {","[0]}, StringSplitOptions.RemoveEmptyEntries);
 		// Restarting at state 0 also redraws the closed curtain and clears the stage timer.
 		StartCoroutine(processStateChange(0));
 	}

@@ -71,6 +71,8 @@ public class systemNightmareSequence : MonoBehaviour
 
 	public string endWithLabel = String.Empty; //optional label for the cam when the sequence has ended
 
+	public bool manualSequence = false; //dev only: the X key starts the sequence without its setup
+
 	// Use this for initialization
 	public virtual void Start () 
 	{
@@ -117,7 +119,7 @@ public class systemNightmareSequence : MonoBehaviour
 			camFetched = true;
 		}
 
-		if(Input.GetKeyDown(KeyCode.X))
+		if(Input.GetKeyDown(KeyCode.X) && manualSequence)
 		{
 			sequenceRunning = true;
 		}

@@ -5,9 +5,9 @@ using Xunit;
 public class AnimatronicTests
 {
     /// <summary>The night scene with the nightmare events held off, so only the figures act.</summary>
-    private static Play Night()
+    private static Play Night(string before = "")
     {
-        Play play = new Play(1).Run("wait 0.1");
+        Play play = new Play(1).Run(before + "wait 0.1");
         Play.Get<systemNightmare>("_ScriptRunner").holdTimer = 999;
         Play.Get<systemAnimatronics>("_ScriptRunner").stupidChangeLikely = 0;
         return play;
@@ -126,7 +126,7 @@ public class AnimatronicTests
     [Fact]
     public void FoxyAdvancesItsCurtainStagesAndKillsAtTheOpenDoor()
     {
-        Play play = Night();
+        Play play = Night("set _ScriptRunner systemFoxy.conflictAnims\n");
         systemFoxy foxy = Play.Get<systemFoxy>("_ScriptRunner");
         foxy.waitToStart = 0;
         foxy.waitEachState = 0;

@@ -139,7 +139,8 @@ public class NightmareTests
     [Fact]
     public void SequenceClearsItsListedGroupsAndTheGoldenKillerEndsInTheSpecialGameOver()
     {
-        Play play = new Play(1).Run("wait 0.1");
+        Play play = new Play(1).Run("wait 0.1\npress X\nwait 0.1");
+        Assert.Equal(0, systemNightmareSequence._sequenceNumber);
         controllerSurveillance.cameraActive = 16;
         play.Run("wait 4.1");
         Assert.False(Play.Shown("seq16Group00Figure") || Play.Shown("seq16Group01Figure"));
