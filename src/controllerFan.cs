@@ -34,10 +34,11 @@ public class controllerFan : MonoBehaviour {
 		}
 		
 		// Without power, spin slows by 1 per second down to 0.5, and sway by 3 per second down to
-		// 1.5.
+		// 1.5, on either half of the sway.
 		if (systemPower.hasPower == false) {
 			if (spinRate > 0.5f) spinRate -= Time.deltaTime;
 			if (swayRate > 1.5f) swayRate -= (Time.deltaTime*3);
+			else if (swayRate < -1.5f) swayRate += (Time.deltaTime*3);
 		}
 	}
 }

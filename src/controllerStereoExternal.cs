@@ -12,8 +12,9 @@ public class controllerStereoExternal : MonoBehaviour
 	{
 		if (Input.GetKeyDown(KeyCode.Alpha9))
 		{
-			// Each press creates a new 256x256 render texture and makes it the active render
-			// target.
+			// Each press releases the last render texture, creates a new 256x256 one and makes
+			// it the active render target.
+			if (rt != null) rt.Release();
 			rt = new RenderTexture(256,256,16, RenderTextureFormat.ARGB32);
 			rt.Create();
 			RenderTexture.active = rt;

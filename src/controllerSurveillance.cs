@@ -191,6 +191,7 @@ public class controllerSurveillance : MonoBehaviour
             lastCameraActive = cameraActive;
         }
         if (cameraActive == 0) {
+            cameraDoneOpening = false;
             // Receding: panels are hidden only once the monitor is back at its start position, so
             // it closes visibly.
             if (this.transform.localPosition.z >= this.startPositionZ) {
@@ -291,6 +292,7 @@ public class controllerSurveillance : MonoBehaviour
             this.camPlane = (GameObject)GameObject.Find("cameraSurvPlaneNoiseOpaque");
             this.camPlane.renderer.enabled = true;
             camTransition = true;
+            this.killCamTransitionCount = 0;
         }
         bool needsRotate = false;
         // These cameras also have a second "_R" plane, which must be toggled with the main one.

@@ -39,9 +39,8 @@ public class systemControls : MonoBehaviour {
 	}
 
 	public virtual void processControls () {
-		// While controls are locked in scene 1 the flags keep their last values instead of being
-		// cleared.
-		if(systemGame.lockControls && (int)systemGame._sceneNumber==1 ) return;
+		// While controls are locked in scene 1 the flags are cleared and no input is read.
+		if(systemGame.lockControls && (int)systemGame._sceneNumber==1 ) { actionPressed = false; actionAuxPressed = false; return; }
 		// Both flags are one-frame pulses; they are cleared every frame so readers see a press
 		// only on the frame it happened.
 		actionPressed               = false;

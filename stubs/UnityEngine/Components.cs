@@ -25,6 +25,8 @@ namespace UnityEngine
         }
 
         public bool Create() { created = true; return true; }
+
+        public void Release() { created = false; }
     }
 
     public class Material
