@@ -207,7 +207,6 @@ public class controllerSurveillance : MonoBehaviour
                     this.indicatorPlane.renderer.enabled = false;
                     camTransition = false;
                     cameraSystemActive = false;
-                    cameraDoneOpening = false;
                 }
             } else {
                 Vector3 position = this.transform.localPosition;
