@@ -163,7 +163,7 @@ public class controllerSurveillance : MonoBehaviour
         position = this.transform.localPosition;
         position.y = 0;
         this.transform.localPosition = position;
-        Debug.Log(RuntimeServices.op_Addition("Surveillance System Location:", (object)startPositionZ));
+        Debug.Log(RuntimeServices.op_Addition("Surveillance System Location:", startPositionZ));
         this.sScaleX = this.transform.localScale.x;
         this.sScaleY = this.transform.localScale.y;
         this.sScaleZ = this.transform.localScale.z;
@@ -171,12 +171,12 @@ public class controllerSurveillance : MonoBehaviour
         this.curScale = floorScale;
         this.scalePanel();
         // Hide every overlay until a camera is chosen.
-        this.camPlane = (GameObject)GameObject.Find("cameraSurvPlane01");
+        this.camPlane = GameObject.Find("cameraSurvPlane01");
         this.camPlane.renderer.enabled = false;
         this.mousePlane.renderer.enabled = false;
-        this.camPlane = (GameObject)GameObject.Find("cameraSurvPlaneNoiseOpaque");
+        this.camPlane = GameObject.Find("cameraSurvPlaneNoiseOpaque");
         this.camPlane.renderer.enabled = false;
-        this.camPlane = (GameObject)GameObject.Find("cameraSurvPlaneNoiseTrans");
+        this.camPlane = GameObject.Find("cameraSurvPlaneNoiseTrans");
         this.camPlane.renderer.enabled = false;
         this.indicatorPlane.renderer.enabled = false;
         cameraSelected = 4;
@@ -200,9 +200,9 @@ public class controllerSurveillance : MonoBehaviour
                     this.backgroundPlane.renderer.enabled = false;
                     this.mapPlane.renderer.enabled = false;
                     this.mousePlane.renderer.enabled = false;
-                    this.camPlane = (GameObject)GameObject.Find("cameraSurvPlaneNoiseOpaque");
+                    this.camPlane = GameObject.Find("cameraSurvPlaneNoiseOpaque");
                     this.camPlane.renderer.enabled = false;
-                    this.camPlane = (GameObject)GameObject.Find("cameraSurvPlaneNoiseTrans");
+                    this.camPlane = GameObject.Find("cameraSurvPlaneNoiseTrans");
                     this.camPlane.renderer.enabled = false;
                     this.indicatorPlane.renderer.enabled = false;
                     camTransition = false;
@@ -226,7 +226,7 @@ public class controllerSurveillance : MonoBehaviour
                 this.backgroundPlane.renderer.enabled = true;
                 this.mapPlane.renderer.enabled = true;
                 this.mousePlane.renderer.enabled = true;
-                this.camPlane = (GameObject)GameObject.Find("cameraSurvPlaneNoiseTrans");
+                this.camPlane = GameObject.Find("cameraSurvPlaneNoiseTrans");
                 this.camPlane.renderer.enabled = true;
                 this.indicatorPlane.renderer.enabled = true;
                 cameraSystemActive = true;
@@ -265,7 +265,7 @@ public class controllerSurveillance : MonoBehaviour
                 this.killCamTransitionCount += Time.deltaTime;
                 if (!(this.killCamTransitionCount < this.killCamTransition)) {
                     this.killCamTransitionCount = 0;
-                    this.camPlane = (GameObject)GameObject.Find("cameraSurvPlaneNoiseOpaque");
+                    this.camPlane = GameObject.Find("cameraSurvPlaneNoiseOpaque");
                     this.camPlane.renderer.enabled = false;
                     camTransition = false;
                 }
@@ -284,11 +284,11 @@ public class controllerSurveillance : MonoBehaviour
     /// </summary>
     public virtual void switchCamera(int lastCamNumber, int camNumber)
     {
-        audio.clip = (AudioClip)camActivate;
+        audio.clip = camActivate;
         audio.Play();
         // Reopening the same camera skips the static burst.
         if (cameraSelected != camNumber) {
-            this.camPlane = (GameObject)GameObject.Find("cameraSurvPlaneNoiseOpaque");
+            this.camPlane = GameObject.Find("cameraSurvPlaneNoiseOpaque");
             this.camPlane.renderer.enabled = true;
             camTransition = true;
             this.killCamTransitionCount = 0;
@@ -312,16 +312,16 @@ public class controllerSurveillance : MonoBehaviour
             }
             // Numbers below 10 are zero-padded in object names, so 3 maps to "cameraSurvPlane03".
             if (lastCamNumber < 10) {
-                camPlane = (GameObject)GameObject.Find(RuntimeServices.op_Addition("cameraSurvPlane0", (object)lastCamNumber));
+                camPlane = GameObject.Find(RuntimeServices.op_Addition("cameraSurvPlane0", lastCamNumber));
             } else {
-                camPlane = (GameObject)GameObject.Find(RuntimeServices.op_Addition("cameraSurvPlane", (object)lastCamNumber));
+                camPlane = GameObject.Find(RuntimeServices.op_Addition("cameraSurvPlane", lastCamNumber));
             }
             this.camPlane.renderer.enabled = false;
             if (needsRotate) {
                 if (lastCamNumber < 10) {
-                    camPlane = (GameObject)GameObject.Find(RuntimeServices.op_Addition(RuntimeServices.op_Addition("cameraSurvPlane0", (object)lastCamNumber), "_R"));
+                    camPlane = GameObject.Find(RuntimeServices.op_Addition(RuntimeServices.op_Addition("cameraSurvPlane0", lastCamNumber), "_R"));
                 } else {
-                    camPlane = (GameObject)GameObject.Find(RuntimeServices.op_Addition(RuntimeServices.op_Addition("cameraSurvPlane", (object)lastCamNumber), "_R"));
+                    camPlane = GameObject.Find(RuntimeServices.op_Addition(RuntimeServices.op_Addition("cameraSurvPlane", lastCamNumber), "_R"));
                 }
                 this.camPlane.renderer.enabled = false;
             }
@@ -345,18 +345,18 @@ public class controllerSurveillance : MonoBehaviour
                 break;
             }
             if (camNumber < 10) {
-                camPlane = (GameObject)GameObject.Find(RuntimeServices.op_Addition("cameraSurvPlane0", (object)camNumber));
-                camera = (GameObject)GameObject.Find(RuntimeServices.op_Addition("cameraSurv0", (object)camNumber));
+                camPlane = GameObject.Find(RuntimeServices.op_Addition("cameraSurvPlane0", camNumber));
+                camera = GameObject.Find(RuntimeServices.op_Addition("cameraSurv0", camNumber));
             } else {
-                camPlane = (GameObject)GameObject.Find(RuntimeServices.op_Addition("cameraSurvPlane", (object)camNumber));
-                camera = (GameObject)GameObject.Find(RuntimeServices.op_Addition("cameraSurv", (object)camNumber));
+                camPlane = GameObject.Find(RuntimeServices.op_Addition("cameraSurvPlane", camNumber));
+                camera = GameObject.Find(RuntimeServices.op_Addition("cameraSurv", camNumber));
             }
             this.camPlane.renderer.enabled = true;
             if (needsRotate) {
                 if (camNumber < 10) {
-                    camPlane = (GameObject)GameObject.Find(RuntimeServices.op_Addition(RuntimeServices.op_Addition("cameraSurvPlane0", (object)camNumber), "_R"));
+                    camPlane = GameObject.Find(RuntimeServices.op_Addition(RuntimeServices.op_Addition("cameraSurvPlane0", camNumber), "_R"));
                 } else {
-                    camPlane = (GameObject)GameObject.Find(RuntimeServices.op_Addition(RuntimeServices.op_Addition("cameraSurvPlane", (object)camNumber), "_R"));
+                    camPlane = GameObject.Find(RuntimeServices.op_Addition(RuntimeServices.op_Addition("cameraSurvPlane", camNumber), "_R"));
                 }
                 this.camPlane.renderer.enabled = true;
             }

@@ -35,7 +35,7 @@ public class controllerSwitch : MonoBehaviour
                 color.a = 1;
                 this.renderer.material.color = color;
             }
-            Debug.Log(RuntimeServices.op_Addition("Switch action triggered: ", (object)this.name));
+            Debug.Log(RuntimeServices.op_Addition("Switch action triggered: ", this.name));
             this.processAction();
             // Consumes the press so one press fires only one switch.
             systemControls.actionPressed = false;
@@ -124,7 +124,7 @@ public class controllerSwitch : MonoBehaviour
                 color.a = 0.3f;
                 this.renderer.material.color = color;
             }
-            Debug.Log(RuntimeServices.op_Addition("Stop staring at switch ", (object)this.name));
+            Debug.Log(RuntimeServices.op_Addition("Stop staring at switch ", this.name));
             this.switchStare = false;
         }
     }

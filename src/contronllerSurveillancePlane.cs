@@ -21,7 +21,7 @@ public class contronllerSurveillancePlane : MonoBehaviour
 
     public virtual void Start()
     {
-        this.audio.clip = (AudioClip)backgroundAudio;
+        this.audio.clip = backgroundAudio;
     }
 
     public virtual void Update()

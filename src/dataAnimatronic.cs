@@ -95,11 +95,11 @@ public class dataAnimatronic : MonoBehaviour
             // The log's "110" does not match this range.
             int randNum = (int)UnityEngine.Random.Range(1f, 120 - diffBonus);
             if (randNum < 5) {
-                Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("ANIM: ", (object)this.name), " creepy moving on "), (object)randNum), "/5 "), (object)(110 - diffBonus)));
+                Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("ANIM: ", this.name), " creepy moving on "), randNum), "/5 "), (110 - diffBonus)));
                 this.kickAnimation = true;
                 this.animation.Play();
             } else {
-                Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("ANIM: ", (object)this.name), " creepy moving off "), (object)randNum), "/5 "), (object)(110 - diffBonus)));
+                Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("ANIM: ", this.name), " creepy moving off "), randNum), "/5 "), (110 - diffBonus)));
                 this.kickAnimation = false;
                 this.animation.Stop();
             }
@@ -113,7 +113,7 @@ public class dataAnimatronic : MonoBehaviour
             // mid-move sets it to restart the animation.
             if (controllerSurveillance.cameraSelected == this.camNumber) {
                 if (!this.agrressionStare) {
-                    Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.animName, " being stared at, doesn't like it one bit! ("), (object)this.aggressionLevel), ")"));
+                    Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.animName, " being stared at, doesn't like it one bit! ("), this.aggressionLevel), ")"));
                     this.agrressionStare = true;
                     // The roll happens once per stare, on its start.
                     this.setAnimMoving();

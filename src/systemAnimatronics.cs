@@ -12,7 +12,7 @@ public class systemAnimatronics : MonoBehaviour
 	[NonSerialized]
 	public static string[] animSides;
 	private int[] animMisc;
-	private System.Int32 states = 9;
+	private int states = 9;
 	[NonSerialized]
 	public static int[] currentStates;
 	[NonSerialized]
@@ -83,7 +83,7 @@ public class systemAnimatronics : MonoBehaviour
 	public int audioCount = 10;
 	private int lastPlayedClip;
 	private string bufferLog = string.Empty;
-	private MyRandom sysRandom = ((MyRandom)null);
+	private MyRandom sysRandom = null;
 	public bool resetAnimatronics;
 	public AudioSource doorAudio;
 	public AudioClip doorClip;
@@ -394,7 +394,7 @@ public class systemAnimatronics : MonoBehaviour
 		{
 			return;
 		}
-		System.Single randOne = (System.Single)0f;
+		float randOne = 0f;
 		int aIdx = 0;
 		bool moveForbidden = false;
 		GameObject animatronicGameObject = null;
@@ -520,7 +520,7 @@ public class systemAnimatronics : MonoBehaviour
 			return;
 		}
 		int prevState = curState;
-		System.Single randOne = (System.Single)0f;
+		float randOne = 0f;
 		GameObject animatronicDestination = null;
 		GameObject cameraAtLocation = null;
 		Light cameraLight = null;
@@ -542,7 +542,7 @@ public class systemAnimatronics : MonoBehaviour
 			randOne = sysRandom.Range(0, 100);
 			// stKillOdds is treated as a fraction and scaled to percent, then capped at 98, so a
 			// roll of 98 or more always fails. For example, 0.5 odds with kill bias 1.2 gives 60.
-			System.Single killCondition = ((float)animData.stKillOdds * 100) * currentKillBias[curIdx];
+			float killCondition = (animData.stKillOdds * 100) * currentKillBias[curIdx];
 			if (killCondition >= 98)
 			{
 				killCondition = 98;
@@ -550,7 +550,7 @@ public class systemAnimatronics : MonoBehaviour
 			bufferLog = bufferLog + (" ->RDEAD P:" + randOne + "/" + killCondition);
 			if (randOne < killCondition)
 			{
-				System.Boolean tempPerpetrate = true;
+				bool tempPerpetrate = true;
 				bufferLog = bufferLog + " **Scare/kill!";
 				if (animData.animSide == "left")
 				{
@@ -579,7 +579,7 @@ public class systemAnimatronics : MonoBehaviour
 				if (!tempPerpetrate)
 				{
 					randOne = sysRandom.Range(0, 100);
-					killCondition = ((float)animData.stRetreatOdds * 100) * currentFleeBias[curIdx];
+					killCondition = (animData.stRetreatOdds * 100) * currentFleeBias[curIdx];
 					forbidMove = true;
 					if (randOne < killCondition)
 					{

@@ -26,7 +26,7 @@ public class systemControls : MonoBehaviour {
 
         // Outside scene 1 the static camera state is cleared so a previous scene's monitor does
         // not carry over.
-        if((int)systemGame._sceneNumber!=1) {
+        if(systemGame._sceneNumber!=1) {
             Debug.Log(("CONTROLS: Reset cam system to inactive!"));
             controllerSurveillance.cameraSystemActive = false;
             controllerSurveillance.cameraActive = 0;
@@ -40,7 +40,7 @@ public class systemControls : MonoBehaviour {
 
 	public virtual void processControls () {
 		// While controls are locked in scene 1 the flags are cleared and no input is read.
-		if(systemGame.lockControls && (int)systemGame._sceneNumber==1 ) { actionPressed = false; actionAuxPressed = false; return; }
+		if(systemGame.lockControls && systemGame._sceneNumber==1 ) { actionPressed = false; actionAuxPressed = false; return; }
 		// Both flags are one-frame pulses; they are cleared every frame so readers see a press
 		// only on the frame it happened.
 		actionPressed               = false;

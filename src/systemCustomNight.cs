@@ -101,7 +101,7 @@ public class systemCustomNight : MonoBehaviour {
 
         if(isGameScene) {
             // After game over on difficulty 5 the labels stay in whatever state they had.
-            if(systemGame.gameState==2 && (int)systemGame.difficultyLevel==5 && !destroyedInd) return;
+            if(systemGame.gameState==2 && systemGame.difficultyLevel==5 && !destroyedInd) return;
 
 			// Labels show only while LeftShift is held with no camera open; objBoAct's renderer
 			// serves as the flag for whether they are currently shown.

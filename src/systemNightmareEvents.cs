@@ -474,7 +474,7 @@ public partial class systemNightmare : MonoBehaviour {
 
         if (toggle) {
             Renderer[] rAud02 = null;
-            rAud02 = auxObj02.GetComponentsInChildren<Renderer>() as Renderer[];
+            rAud02 = auxObj02.GetComponentsInChildren<Renderer>();
             foreach (Renderer r in rAud02) {
                 r.material.SetTexture("_MainTex", auxTexture02);
             }
@@ -482,7 +482,7 @@ public partial class systemNightmare : MonoBehaviour {
         } else {
             controllerPoster[] cp02 = null;
             controllerPoster cp03 = null;
-            cp02 = auxObj02.GetComponentsInChildren<controllerPoster>() as controllerPoster[];
+            cp02 = auxObj02.GetComponentsInChildren<controllerPoster>();
             foreach (controllerPoster cp in cp02) {
                 cp.restoreTexture = true;
             }
@@ -787,7 +787,7 @@ public partial class systemNightmare : MonoBehaviour {
         lightFxCount += Time.deltaTime;
         // With the power out, the flicker limits are overwritten, and they stay at these values
         // for the rest of the scene.
-        if (!System.Convert.ToBoolean(systemPower.hasPower)) {
+        if (!systemPower.hasPower) {
             trollLightIntFloor = 0;
             trollLightIntCeil = 0.5f;
         }
@@ -803,7 +803,7 @@ public partial class systemNightmare : MonoBehaviour {
             lightFxCount = 0;
             // At the end of the flicker, the lights go back to their start values, or stay dark
             // with no power.
-            if (!System.Convert.ToBoolean(systemPower.hasPower)) {
+            if (!systemPower.hasPower) {
                 lightMainComp.intensity = 0;
                 lightAuxComp.intensity = 0;
             } else {
@@ -818,8 +818,8 @@ public partial class systemNightmare : MonoBehaviour {
             case 0:
                 // Mouse movement grants activity per second of motion on each axis, scaled by
                 // frame time. A click grants a fixed amount.
-                if (System.Convert.ToBoolean(Input.GetAxis("Mouse Y") > 0 || Input.GetAxis("Mouse Y") < 0)) incActivity(actMoveGrantSec * Time.deltaTime);
-                if (System.Convert.ToBoolean(Input.GetAxis("Mouse X") > 0 || Input.GetAxis("Mouse X") < 0)) incActivity(actMoveGrantSec * Time.deltaTime);
+                if (Input.GetAxis("Mouse Y") > 0 || Input.GetAxis("Mouse Y") < 0) incActivity(actMoveGrantSec * Time.deltaTime);
+                if (Input.GetAxis("Mouse X") > 0 || Input.GetAxis("Mouse X") < 0) incActivity(actMoveGrantSec * Time.deltaTime);
                 if (systemControls.actionPressed) incActivity(actClickGrant);
                 break;
             case 1:
@@ -871,7 +871,7 @@ public partial class systemNightmare : MonoBehaviour {
 
     public void toggleRenderers(GameObject obj, bool tog) {
         Renderer[] rends = null;
-        rends = obj.GetComponentsInChildren<Renderer>() as Renderer[];
+        rends = obj.GetComponentsInChildren<Renderer>();
         foreach (Renderer r in rends) {
             r.enabled = tog;
         }
@@ -879,7 +879,7 @@ public partial class systemNightmare : MonoBehaviour {
 
     public void toggleLights(GameObject obj, bool tog) {
         Light[] lights = null;
-        lights = obj.GetComponentsInChildren<Light>() as Light[];
+        lights = obj.GetComponentsInChildren<Light>();
         foreach (Light l in lights) {
             l.enabled = tog;
         }

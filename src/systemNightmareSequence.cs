@@ -92,7 +92,7 @@ public class systemNightmareSequence : MonoBehaviour
 
 		_sequenceNumber = 0; //static sequence value for use in other areas
 
-		Component[] tmpAudX = (Component[])mainRunner.GetComponents(typeof(AudioSource));
+		Component[] tmpAudX = mainRunner.GetComponents(typeof(AudioSource));
 		// Takes the seventh AudioSource on the runner, so the order of components on mainRunner
 		// matters. With fewer than seven sources this index throws.
 		audioTrack1 = (AudioSource)tmpAudX[6];
@@ -229,11 +229,11 @@ public class systemNightmareSequence : MonoBehaviour
 
 		switch(seqno) //this part picks up proper values based on the sequence
 		{
-			case 1:{ tmpGO = sequence01Group; tmpClear = (String)seq01Clear; seqDuration = seq01Duration; audioTrack1.clip = seq01Aud; audioTrack1.Play(); } break;
-			case 2:{ tmpGO = sequence02Group; tmpClear = (String)seq02Clear; seqDuration = seq02Duration; audioTrack1.clip = seq02Aud; audioTrack1.Play(); } break;
-			case 3:{ tmpGO = sequence03Group; tmpClear = (String)seq03Clear; seqDuration = seq03Duration; audioTrack1.clip = seq03Aud; audioTrack1.Play(); } break;
-			case 4:{ tmpGO = sequence04Group; tmpClear = (String)seq04Clear; seqDuration = seq04Duration; audioTrack1.clip = seq04Aud; audioTrack1.Play(); } break;
-			case 5:{ tmpGO = sequence05Group; tmpClear = (String)seq05Clear; seqDuration = seq05Duration; audioTrack1.clip = seq05Aud; audioTrack1.Play(); } break;
+			case 1:{ tmpGO = sequence01Group; tmpClear = seq01Clear; seqDuration = seq01Duration; audioTrack1.clip = seq01Aud; audioTrack1.Play(); } break;
+			case 2:{ tmpGO = sequence02Group; tmpClear = seq02Clear; seqDuration = seq02Duration; audioTrack1.clip = seq02Aud; audioTrack1.Play(); } break;
+			case 3:{ tmpGO = sequence03Group; tmpClear = seq03Clear; seqDuration = seq03Duration; audioTrack1.clip = seq03Aud; audioTrack1.Play(); } break;
+			case 4:{ tmpGO = sequence04Group; tmpClear = seq04Clear; seqDuration = seq04Duration; audioTrack1.clip = seq04Aud; audioTrack1.Play(); } break;
+			case 5:{ tmpGO = sequence05Group; tmpClear = seq05Clear; seqDuration = seq05Duration; audioTrack1.clip = seq05Aud; audioTrack1.Play(); } break;
 			case 6://a 6th usage of this method allows for ending without an animatronic
 				{
 					// The label change must come before toggleKill, so the wait sits inside this
