@@ -58,18 +58,17 @@ public class systemGame : MonoBehaviour
 		}
 		// If difficultyLevel is outside 0..5, _nightCountD keeps its previous value and is still
 		// incremented below.
-		int caseStatement0 = difficultyLevel;
-		if (caseStatement0 == 0) {
+		if (difficultyLevel == 0) {
 			_nightCountD = nightCountd0;
-		} else if (caseStatement0 == 1) {
+		} else if (difficultyLevel == 1) {
 			_nightCountD = nightCountd1;
-		} else if (caseStatement0 == 2) {
+		} else if (difficultyLevel == 2) {
 			_nightCountD = nightCountd2;
-		} else if (caseStatement0 == 3) {
+		} else if (difficultyLevel == 3) {
 			_nightCountD = nightCountd3;
-		} else if (caseStatement0 == 4) {
+		} else if (difficultyLevel == 4) {
 			_nightCountD = nightCountd4;
-		} else if (caseStatement0 == 5) {
+		} else if (difficultyLevel == 5) {
 			_nightCountD = nightCountd5;
 		}
 		_nightCountDMax = nightCountdMax;
@@ -176,11 +175,8 @@ public class systemGame : MonoBehaviour
 				mouseRep = 75;
 			}
 		}
-		float mrFloat = 0;
-		mrFloat = mouseRep;
-		mouseMult = mrFloat / 100;
-		int caseStatement1 = sceneNumber;
-		if (caseStatement1 == 0) {
+		mouseMult = mouseRep / 100f;
+		if (sceneNumber == 0) {
 			initNightCounts();
 			GameObject.Find("gameWinConfetti01").renderer.enabled = false;
 			GameObject.Find("gameWinConfetti01b").renderer.enabled = false;
@@ -236,7 +232,7 @@ public class systemGame : MonoBehaviour
 			}
 			// Counted again for the difficulty chosen above, so labelNight shows its next night.
 			initNightCounts();
-		} else if (caseStatement1 == 1) {
+		} else if (sceneNumber == 1) {
 			initNightCounts();
 			sysAnimatronics = (systemAnimatronics)GetComponent(typeof(systemAnimatronics));
 			sysFoxy = (systemFoxy)GetComponent(typeof(systemFoxy));
@@ -248,7 +244,7 @@ public class systemGame : MonoBehaviour
 			nightLastHour = 0;
 			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition("One hour will last:", nightHour), "s "));
 			Debug.Log("TIME hour goes to : 12AM");
-		} else if (caseStatement1 == 2) {
+		} else if (sceneNumber == 2) {
 			initNightCounts();
 			bool nightmareCamsChecked = false;
 			// The full ending sequence is only evaluated when all fixed difficulties are beaten
@@ -293,9 +289,9 @@ public class systemGame : MonoBehaviour
 			// Hour 6 is the final hour, so clock displays in this scene read the night as over.
 			nightLastHour = 6;
 			nightTimer = 0;
-		} else if (caseStatement1 == 3 || caseStatement1 == 4) {
+		} else if (sceneNumber == 3 || sceneNumber == 4) {
 			nightTimer = 0;
-		} else if (caseStatement1 == 5) {
+		} else if (sceneNumber == 5) {
 			initNightCounts();
 		}
 		mouseTitle = GameObject.Find("mouseSensTitle");
@@ -305,8 +301,7 @@ public class systemGame : MonoBehaviour
 	}
 	
 	public virtual void setDifficulty(int diff) {
-		int caseStatement2 = diff;
-		if (caseStatement2 == 0) {
+		if (diff == 0) {
 			Debug.Log("Difficulty set to EASY");
 			sysAnimatronics.stateChangeLikely = 20;
 			sysAnimatronics.stupidChangeLikely = 60;
@@ -333,7 +328,7 @@ public class systemGame : MonoBehaviour
 			sysNightmare.nightmareHallucinate = 14;
 			sysNightmare.deathTimerStart = 6;
 			floorCycles = 2;
-		} else if (caseStatement2 == 1) {
+		} else if (diff == 1) {
 			Debug.Log("Difficulty set to NORMAL");
 			sysAnimatronics.stateChangeLikely = 40;
 			sysAnimatronics.stupidChangeLikely = 50;
@@ -360,7 +355,7 @@ public class systemGame : MonoBehaviour
 			sysNightmare.nightmareHallucinate = 20;
 			sysNightmare.deathTimerStart = 4.5f;
 			floorCycles = 2;
-		} else if (caseStatement2 == 2) {
+		} else if (diff == 2) {
 			Debug.Log("Difficulty set to MEDIUM");
 			sysAnimatronics.stateChangeLikely = 50;
 			sysAnimatronics.stupidChangeLikely = 35;
@@ -387,7 +382,7 @@ public class systemGame : MonoBehaviour
 			sysNightmare.nightmareHallucinate = 22;
 			sysNightmare.deathTimerStart = 4;
 			floorCycles = 1;
-		} else if (caseStatement2 == 3) {
+		} else if (diff == 3) {
 			Debug.Log("Difficulty set to HARD");
 			sysAnimatronics.stateChangeLikely = 55;
 			sysAnimatronics.stupidChangeLikely = 25;
@@ -414,7 +409,7 @@ public class systemGame : MonoBehaviour
 			sysNightmare.nightmareHallucinate = 28;
 			sysNightmare.deathTimerStart = 3.5f;
 			floorCycles = 0;
-		} else if (caseStatement2 == 4) {
+		} else if (diff == 4) {
 			Debug.Log("Difficulty set to ULTRA");
 			sysAnimatronics.stateChangeLikely = 65;
 			sysAnimatronics.stupidChangeLikely = 15;
@@ -441,7 +436,7 @@ public class systemGame : MonoBehaviour
 			sysNightmare.nightmareHallucinate = 35;
 			sysNightmare.deathTimerStart = 3;
 			floorCycles = 0;
-		} else if (caseStatement2 == 5) {
+		} else if (diff == 5) {
 			Debug.Log("Difficulty set to CUSTOM");
 			// The selection screen hands values over through statics. The flag is cleared
 			// afterwards, so a later call in the same session reuses the stored cus* values
@@ -502,8 +497,7 @@ public class systemGame : MonoBehaviour
 	}
 	
 	public virtual void Update() {
-		int caseStatement3 = sceneNumber;
-		if (caseStatement3 == 0) {
+		if (sceneNumber == 0) {
 			if (gameState == 1) {
 				if (gameLoadCount >= gameLoadDelay) {
 					gameLoading = false;
@@ -520,7 +514,7 @@ public class systemGame : MonoBehaviour
 					gameLoadCount = gameLoadCount + Time.deltaTime;
 				}
 			} else if (gameState == 2) {
-				gameOverTimer = gameOverTimer += Time.deltaTime;
+				gameOverTimer += Time.deltaTime;
 				// The extra static delay lets other scripts stretch the game-over pause beyond the
 				// fixed timeout.
 				if (gameOverTimer > (gameOverTimeout + gameOverDelay)) {
@@ -531,9 +525,8 @@ public class systemGame : MonoBehaviour
 					}
 				}
 			}
-		} else if (caseStatement3 == 1) {
-			int caseStatement4 = gameState;
-			if (caseStatement4 == 1) {
+		} else if (sceneNumber == 1) {
+			if (gameState == 1) {
 				if (!phonePlayed) {
 					playPhone();
 					phonePlayed = true;
@@ -542,7 +535,7 @@ public class systemGame : MonoBehaviour
 				// mid-night therefore restarts the whole night.
 				if (systemNightmareSequence._sequenceNumber == 0) {
 					if (nightTimer == 0) Debug.Log("** NIGHT TIMER BEGIN **");
-					nightTimer = nightTimer += Time.deltaTime;
+					nightTimer += Time.deltaTime;
 				} else {
 					if (nightTimer > 0) {
 						Debug.Log("** OBLITERATE NIGHT COUNTER! NIGHTMARE SEQUENCE! **");
@@ -556,28 +549,27 @@ public class systemGame : MonoBehaviour
 					wonLastGame = true;
 					initNightCounts();
 					nightCount++;
-					int caseStatement5 = difficultyLevel;
-					if (caseStatement5 == 0) {
+					if (difficultyLevel == 0) {
 						nightCountd0++;
 						PlayerPrefs.SetInt("nightNumberD0", nightCountd0);
 						Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition("*** Finished your D0 night #", nightCountd0), " !"));
-					} else if (caseStatement5 == 1) {
+					} else if (difficultyLevel == 1) {
 						nightCountd1++;
 						PlayerPrefs.SetInt("nightNumberD1", nightCountd1);
 						Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition("*** Finished your D1 night #", nightCountd1), " !"));
-					} else if (caseStatement5 == 2) {
+					} else if (difficultyLevel == 2) {
 						nightCountd2++;
 						PlayerPrefs.SetInt("nightNumberD2", nightCountd2);
 						Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition("*** Finished your D2 night #", nightCountd2), " !"));
-					} else if (caseStatement5 == 3) {
+					} else if (difficultyLevel == 3) {
 						nightCountd3++;
 						PlayerPrefs.SetInt("nightNumberD3", nightCountd3);
 						Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition("*** Finished your D3 night #", nightCountd3), " !"));
-					} else if (caseStatement5 == 4) {
+					} else if (difficultyLevel == 4) {
 						nightCountd4++;
 						PlayerPrefs.SetInt("nightNumberD4", nightCountd4);
 						Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition("*** Finished your D4 night #", nightCountd4), " !"));
-					} else if (caseStatement5 == 5) {
+					} else if (difficultyLevel == 5) {
 						nightCountd5++;
 						PlayerPrefs.SetInt("nightNumberD5", nightCountd5);
 						Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition("*** Finished your custom night #", nightCountd5), " !"));
@@ -632,8 +624,8 @@ public class systemGame : MonoBehaviour
 						Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition("TIME hour goes to : ", nightLastHour), "AM"));
 					}
 				}
-			} else if (caseStatement4 == 2) {
-				gameOverTimer = gameOverTimer += Time.deltaTime;
+			} else if (gameState == 2) {
+				gameOverTimer += Time.deltaTime;
 				if (gameOverTimer > (gameOverTimeout + gameOverDelay)) {
 					Debug.Log(RuntimeServices.op_Addition("Nightmare data: ", systemNightmare.nightmareTally));
 					// A loss clears the win flag, so the title screen will not advance the
@@ -646,9 +638,9 @@ public class systemGame : MonoBehaviour
 					}
 				}
 			}
-		} else if (caseStatement3 == 2) {
+		} else if (sceneNumber == 2) {
 			if (gameState == 1) {
-				nightTimer = nightTimer += Time.deltaTime;
+				nightTimer += Time.deltaTime;
 				if (!isEnding) {
 					// Without an ending to show, this scene returns to the title after 15 seconds.
 					if (nightTimer >= 15) {
@@ -658,7 +650,7 @@ public class systemGame : MonoBehaviour
 					// Once the delay expires, the ending animation starts and runs for 3.2
 					// seconds. It is then frozen on its last frame by setting its speed to 0.
 					if (endingAnimDelay > 0) {
-						endingAnimDelay = endingAnimDelay -= Time.deltaTime;
+						endingAnimDelay -= Time.deltaTime;
 						if (endingAnimDelay <= 0) {
 							Debug.Log("END: Start anim");
 							endingAnimDelay = 0;
@@ -670,7 +662,7 @@ public class systemGame : MonoBehaviour
 						}
 					}
 					if (endingAnimStop > 0) {
-						endingAnimStop = endingAnimStop -= Time.deltaTime;
+						endingAnimStop -= Time.deltaTime;
 						if (endingAnimStop <= 0) {
 							Debug.Log("END: Stop anim");
 							endingAnimStop = 0;
@@ -684,9 +676,9 @@ public class systemGame : MonoBehaviour
 					}
 				}
 			}
-		} else if (caseStatement3 == 3) {
+		} else if (sceneNumber == 3) {
 			if (gameState == 1) {
-				nightTimer = nightTimer += Time.deltaTime;
+				nightTimer += Time.deltaTime;
 				// This scene returns to the title on its own after 8.5 seconds.
 				if (nightTimer >= 8.5f) {
 					Application.LoadLevel(0);
@@ -696,14 +688,13 @@ public class systemGame : MonoBehaviour
 		// Sensitivity can only be changed, and the game quit, while Left Shift is held. The hint
 		// stays visible for 1 second after Shift is released.
 		if (Input.GetKey(KeyCode.LeftShift)) {
-			float mrFloat = 0;
 			showHudDelay = 1;
 			mouseTitle.renderer.enabled = true;
 			mouseLabel.renderer.enabled = true;
 			if (Input.GetKeyDown(KeyCode.PageUp)) {
 				mouseRep = mouseRep + 5;
 			} else if (Input.GetKeyDown(KeyCode.PageDown)) {
-				mouseRep = mouseRep + -5;
+				mouseRep = mouseRep - 5;
 			}
 			// Clamped to 25..150 in steps of 5, matching the range accepted on load.
 			if (mouseRep >= 150) {
@@ -712,8 +703,7 @@ public class systemGame : MonoBehaviour
 			if (mouseRep <= 25) {
 				mouseRep = 25;
 			}
-			mrFloat = mouseRep;
-			mouseMult = mrFloat / 100;
+			mouseMult = mouseRep / 100f;
 			((TextMesh)mouseLabel.GetComponent(typeof(TextMesh))).text = (RuntimeServices.op_Addition(mouseMult * 100, "% "));
 			// Saved on every frame Shift is held, so the value persists even without a clean exit.
 			PlayerPrefs.SetInt("mouseMultInt", mouseRep);
@@ -723,7 +713,7 @@ public class systemGame : MonoBehaviour
 			}
 		}
 		if (showHudDelay > 0) {
-			showHudDelay = showHudDelay -= Time.deltaTime;
+			showHudDelay -= Time.deltaTime;
 			if (showHudDelay <= 0) {
 				mouseTitle.renderer.enabled = false;
 				mouseLabel.renderer.enabled = false;
@@ -738,37 +728,35 @@ public class systemGame : MonoBehaviour
 	/// </summary>
 	public virtual void playPhone() {
 		bool playPhoneParam = false;
-		int phoneToPlay = 0;
-		phoneToPlay = difficultyLevel;
+		int phoneToPlay = difficultyLevel;
 		if (difficultyLevel == 5) {
 			phoneToPlay = UnityEngine.Random.Range(0, 5);
 		}
-		int caseStatement6 = phoneToPlay;
-		if (caseStatement6 == 0) {
+		if (phoneToPlay == 0) {
 			phoneObj.audio.clip = phoneAudio0101;
 			if (!phone01Played) {
 				playPhoneParam = true;
 				phone01Played = true;
 			}
-		} else if (caseStatement6 == 1) {
+		} else if (phoneToPlay == 1) {
 			phoneObj.audio.clip = phoneAudio0201;
 			if (!phone02Played) {
 				playPhoneParam = true;
 				phone02Played = true;
 			}
-		} else if (caseStatement6 == 2) {
+		} else if (phoneToPlay == 2) {
 			phoneObj.audio.clip = phoneAudio0301;
 			if (!phone03Played) {
 				playPhoneParam = true;
 				phone03Played = true;
 			}
-		} else if (caseStatement6 == 3) {
+		} else if (phoneToPlay == 3) {
 			phoneObj.audio.clip = phoneAudio0401;
 			if (!phone04Played) {
 				playPhoneParam = true;
 				phone04Played = true;
 			}
-		} else if (caseStatement6 == 4) {
+		} else if (phoneToPlay == 4) {
 			phoneObj.audio.clip = phoneAudio0501;
 			if (!phone05Played) {
 				playPhoneParam = true;
