@@ -430,7 +430,4 @@ public class controllerStereoCamera : MonoBehaviour
 		}
 		
 	}
-	
-	
-	public void  Main (){}
 }

@@ -21,7 +21,4 @@ public class controllerStereoExternal : MonoBehaviour
 			Debug.Log("Uniturd's useless shit again");
 		}
 	}
-	
-	
-	public void  Main (){}
 }

@@ -15,7 +15,4 @@ public class controllerStereoPlane : MonoBehaviour
 	
 	
 	void Update (){}
-	
-	
-	public void  Main (){}
 }

@@ -99,8 +99,4 @@ public class controllerVideoNoise : MonoBehaviour
             }
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

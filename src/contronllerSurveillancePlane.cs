@@ -40,8 +40,4 @@ public class contronllerSurveillancePlane : MonoBehaviour
         }
         this.lastActive = camisActive;
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -154,8 +154,4 @@ public class dataAnimatronic : MonoBehaviour
             }
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

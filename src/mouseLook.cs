@@ -69,8 +69,4 @@ public class mouseLook : MonoBehaviour
             rigidbody.freezeRotation = true;
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

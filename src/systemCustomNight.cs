@@ -142,6 +142,4 @@ public class systemCustomNight : MonoBehaviour {
         ((TextMesh)objFxAct.GetComponent(typeof(TextMesh))).text = puFxAct + string.Empty;
         ((TextMesh)objNmAct.GetComponent(typeof(TextMesh))).text = puNmAct + string.Empty;
 	}
-
-	public virtual void Main () {}
 }
