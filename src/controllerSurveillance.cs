@@ -362,41 +362,40 @@ public class controllerSurveillance : MonoBehaviour
             }
             cameraSelected = camNumber;
             // Only cameras 1 to 12 have a map texture; higher numbers keep the previous map.
-            int camMap = camNumber;
-            if (camMap == 1) {
+            if (camNumber == 1) {
                 mapPlane.renderer.material.SetTexture("_MainTex", mapCam01);
             } else {
-                if (camMap == 2) {
+                if (camNumber == 2) {
                     mapPlane.renderer.material.SetTexture("_MainTex", mapCam02);
                 } else {
-                    if (camMap == 3) {
+                    if (camNumber == 3) {
                         mapPlane.renderer.material.SetTexture("_MainTex", mapCam03);
                     } else {
-                        if (camMap == 4) {
+                        if (camNumber == 4) {
                             mapPlane.renderer.material.SetTexture("_MainTex", mapCam04);
                         } else {
-                            if (camMap == 5) {
+                            if (camNumber == 5) {
                                 mapPlane.renderer.material.SetTexture("_MainTex", mapCam05);
                             } else {
-                                if (camMap == 6) {
+                                if (camNumber == 6) {
                                     mapPlane.renderer.material.SetTexture("_MainTex", mapCam06);
                                 } else {
-                                    if (camMap == 7) {
+                                    if (camNumber == 7) {
                                         mapPlane.renderer.material.SetTexture("_MainTex", mapCam07);
                                     } else {
-                                        if (camMap == 8) {
+                                        if (camNumber == 8) {
                                             mapPlane.renderer.material.SetTexture("_MainTex", mapCam08);
                                         } else {
-                                            if (camMap == 9) {
+                                            if (camNumber == 9) {
                                                 mapPlane.renderer.material.SetTexture("_MainTex", mapCam09);
                                             } else {
-                                                if (camMap == 10) {
+                                                if (camNumber == 10) {
                                                     mapPlane.renderer.material.SetTexture("_MainTex", mapCam10);
                                                 } else {
-                                                    if (camMap == 11) {
+                                                    if (camNumber == 11) {
                                                         mapPlane.renderer.material.SetTexture("_MainTex", mapCam11);
                                                     } else {
-                                                        if (camMap == 12) {
+                                                        if (camNumber == 12) {
                                                             mapPlane.renderer.material.SetTexture("_MainTex", mapCam12);
                                                         }
                                                     }
@@ -435,9 +434,5 @@ public class controllerSurveillance : MonoBehaviour
         scale = this.transform.localScale;
         scale.z = this.sScaleZ * this.curScale;
         this.transform.localScale = scale;
-    }
-
-    public virtual void Main()
-    {
     }
 }

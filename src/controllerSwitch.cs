@@ -59,7 +59,6 @@ public class controllerSwitch : MonoBehaviour
             if (systemGame.gameState == 2) {
                 Debug.Log(RuntimeServices.op_Addition(this.name, " switch action ignored, game is ovah!"));
             } else {
-                string switchAction = this.switchAction;
                 if (switchAction == "freddy") {
                     this.audio.Play();
                 } else {
@@ -127,9 +126,5 @@ public class controllerSwitch : MonoBehaviour
             Debug.Log(RuntimeServices.op_Addition("Stop staring at switch ", this.name));
             this.switchStare = false;
         }
-    }
-
-    public virtual void Main()
-    {
     }
 }

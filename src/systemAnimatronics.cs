@@ -118,10 +118,8 @@ public class systemAnimatronics : MonoBehaviour
 		// the door sound.
 		doorAudio = (AudioSource)audios[6];
 		doorAudio.clip = doorClip;
-		string[] _anims = anims;
-		for ( int _anims_i = 0; _anims_i < _anims.Length; _anims_i++ )
+		foreach (string str in anims)
 		{
-			string str = _anims[_anims_i];
 			j = 0;
 			for (; j < states; j++)
 			{
@@ -182,12 +180,12 @@ public class systemAnimatronics : MonoBehaviour
 		}
 		// Lighting an occupied door while it is open plays the door sound once and clears the
 		// flag, so it does not repeat each frame.
-		if (((isAtLeftDoor && controllerLight.leftLightActive) && !controllerDoor.closeLeftDoor))
+		if (isAtLeftDoor && controllerLight.leftLightActive && !controllerDoor.closeLeftDoor)
 		{
 			doorAudio.Play();
 			isAtLeftDoor = false;
 		}
-		if (((isAtRightDoor && controllerLight.rightLightActive) && !controllerDoor.closeRightDoor))
+		if (isAtRightDoor && controllerLight.rightLightActive && !controllerDoor.closeRightDoor)
 		{
 			doorAudio.Play();
 			isAtRightDoor = false;
@@ -210,7 +208,7 @@ public class systemAnimatronics : MonoBehaviour
 		currentFleeBias[0] = animChicaFleeBias;
 		currentCycles[0] = 0;
 		currentMinCycles[0] = animChicaCycles;
-		Debug.Log((((((((("ANIM: Reset Chica to " + animChicaActBias) + " ") + animChicaStupBias) + " ") + animChicaKillBias) + " ") + animChicaFleeBias)));
+		Debug.Log("ANIM: Reset Chica to " + animChicaActBias + " " + animChicaStupBias + " " + animChicaKillBias + " " + animChicaFleeBias);
 		anims[1] = "animBonnie";
 		animMisc[1] = 1;
 		animSides[1] = "left";
@@ -221,7 +219,7 @@ public class systemAnimatronics : MonoBehaviour
 		currentFleeBias[1] = animBonnieFleeBias;
 		currentCycles[1] = 0;
 		currentMinCycles[1] = animBonnieCycles;
-		Debug.Log((((((((("ANIM: Reset Bonnie to " + animBonnieActBias) + " ") + animBonnieStupBias) + " ") + animBonnieKillBias) + " ") + animBonnieFleeBias)));
+		Debug.Log("ANIM: Reset Bonnie to " + animBonnieActBias + " " + animBonnieStupBias + " " + animBonnieKillBias + " " + animBonnieFleeBias);
 		anims[2] = "animFreddy";
 		animMisc[2] = 2;
 		animSides[2] = "right";
@@ -232,7 +230,7 @@ public class systemAnimatronics : MonoBehaviour
 		currentFleeBias[2] = animFreddyFleeBias;
 		currentCycles[2] = 0;
 		currentMinCycles[2] = animFreddyCycles;
-		Debug.Log((((((((("ANIM: Reset Freddy to " + animFreddyActBias) + " ") + animFreddyStupBias) + " ") + animFreddyKillBias) + " ") + animFreddyFleeBias)));
+		Debug.Log("ANIM: Reset Freddy to " + animFreddyActBias + " " + animFreddyStupBias + " " + animFreddyKillBias + " " + animFreddyFleeBias);
 	}
 	
 	public virtual void processAnimatronicSound(GameObject animatronic, int delayPlay)
@@ -242,8 +240,7 @@ public class systemAnimatronics : MonoBehaviour
 		bool hasCustomAudio = false;
 		if (delayPlay > 0)
 		{
-			dataAnimatronic ad = null;
-			ad = ((dataAnimatronic)animatronic.GetComponent(typeof(dataAnimatronic)));
+			dataAnimatronic ad = ((dataAnimatronic)animatronic.GetComponent(typeof(dataAnimatronic)));
 			if (ad.hasCustomAudio)
 			{
 				bufferLog = bufferLog + " **CUSTOM AUD ";
@@ -398,31 +395,29 @@ public class systemAnimatronics : MonoBehaviour
 		int aIdx = 0;
 		bool moveForbidden = false;
 		GameObject animatronicGameObject = null;
-		string[] _anims = anims;
-		for ( int _anims_i = 0; _anims_i < _anims.Length; _anims_i++ )
+		foreach (string str in anims)
 		{
-			string str = _anims[_anims_i];
 			// Any of these global events stops the remaining animatronics for this tick.
-			if (((((systemFoxy.killAttempt || systemGame.gameState == 2) || systemNightmare.imKillingHim) || systemNightmareSequence._sequenceNumber != 0)))
+			if (systemFoxy.killAttempt || systemGame.gameState == 2 || systemNightmare.imKillingHim || systemNightmareSequence._sequenceNumber != 0)
 			{
-				Debug.Log((iterations + ": ABORT! Foxy is on the loose, Nightmare is killing or game is over!"));
+				Debug.Log(iterations + ": ABORT! Foxy is on the loose, Nightmare is killing or game is over!");
 				break;
 			}
 			moveForbidden = false;
 			bufferLog = string.Empty;
-			animatronicGameObject = GameObject.Find(str + "0" + currentStates[aIdx] + string.Empty);
+			animatronicGameObject = GameObject.Find(str + "0" + currentStates[aIdx]);
 			animData = ((dataAnimatronic)animatronicGameObject.GetComponent(typeof(dataAnimatronic)));
-			bufferLog = bufferLog + (iterations + ": Begin " + str.Replace("anim", string.Empty).ToUpper() + string.Empty);
+			bufferLog = bufferLog + (iterations + ": Begin " + str.Replace("anim", string.Empty).ToUpper());
 			// When that side's light is on and the animatronic is at the lit spot, the noMoving
 			// and zero-bias checks are bypassed and the move is still attempted; processAnimChange
 			// then blocks it if the door is open.
-			if (((abortCycleLeft && animSides[aIdx] == "left") && animData.isAtLight))
+			if (abortCycleLeft && animSides[aIdx] == "left" && animData.isAtLight)
 			{
 				bufferLog = bufferLog + " ->LL is ON (Ignored; Check Main)";
 			}
 			else
 			{
-				if (((abortCycleRight && animSides[aIdx] == "right") && animData.isAtLight))
+				if (abortCycleRight && animSides[aIdx] == "right" && animData.isAtLight)
 				{
 					bufferLog = bufferLog + " ->RL is ON (Ignored; Check Main)";
 				}
@@ -503,7 +498,7 @@ public class systemAnimatronics : MonoBehaviour
 				{
 					if (fullPath[aIdx] != string.Empty)
 					{
-						Debug.Log((str + " state path: " + fullPath[aIdx]));
+						Debug.Log(str + " state path: " + fullPath[aIdx]);
 					}
 				}
 				bufferLog = string.Empty;
@@ -516,7 +511,7 @@ public class systemAnimatronics : MonoBehaviour
 	{
 		if (systemFoxy.killAttempt || systemGame.gameState == 2)
 		{
-			Debug.Log((iterations + ": ABORT! Foxy is on the loose or game is over!"));
+			Debug.Log(iterations + ": ABORT! Foxy is on the loose or game is over!");
 			return;
 		}
 		int prevState = curState;
@@ -554,7 +549,7 @@ public class systemAnimatronics : MonoBehaviour
 				bufferLog = bufferLog + " **Scare/kill!";
 				if (animData.animSide == "left")
 				{
-					if (((controllerDoor.closeLeftDoor && tempPerpetrate)))
+					if (controllerDoor.closeLeftDoor && tempPerpetrate)
 					{
 						tempPerpetrate = false;
 						bufferLog = bufferLog + " (LD CLOSED)";
@@ -562,7 +557,7 @@ public class systemAnimatronics : MonoBehaviour
 				}
 				else
 				{
-					if (((controllerDoor.closeRightDoor && tempPerpetrate)))
+					if (controllerDoor.closeRightDoor && tempPerpetrate)
 					{
 						tempPerpetrate = false;
 						bufferLog = bufferLog + " (RD CLOSED)";
@@ -623,11 +618,11 @@ public class systemAnimatronics : MonoBehaviour
 			{
 				// The chance of the positionNextBrite alternative is one third of the non-stupid
 				// range. With stupidCondition 49.5, this gives (int)(50.5 / 3) = 16.
-				int chanceDessiered = (int)((100 - stupidCondition) / 3);
+				int chanceDesired = (int)((100 - stupidCondition) / 3);
 				if (animData.positionNextBrite > 0)
 				{
 					randOne = sysRandom.Range(0, 100);
-					bufferLog = bufferLog + (" ->RBRITE P:" + randOne + "/" + chanceDessiered);
+					bufferLog = bufferLog + (" ->RBRITE P:" + randOne + "/" + chanceDesired);
 				}
 				else
 				{
@@ -636,7 +631,7 @@ public class systemAnimatronics : MonoBehaviour
 					randOne = 999;
 					bufferLog = bufferLog + " **No Brite";
 				}
-				if (randOne < chanceDessiered)
+				if (randOne < chanceDesired)
 				{
 					bufferLog = bufferLog + " **Brite ";
 					curState = animData.positionNextBrite;
@@ -665,21 +660,19 @@ public class systemAnimatronics : MonoBehaviour
 		}
 		string[] animCurStateConf_Array = null;
 		bool foundConflict = false;
-		string[] _anims = anims;
 		// Conflicts are read from the other animatronics' objects at the target state index. A
 		// move is abandoned only if that object is currently shown and lists this animatronic's
 		// name in its comma-separated positionConflicts. foundConflict is never cleared inside the
 		// loop, so once it is set, every later animatronic also resets curState to prevState.
-		for ( int _anims_i = 0; _anims_i < _anims.Length; _anims_i++ )
+		foreach (string str in anims)
 		{
-			string str = _anims[_anims_i];
 			if (animChange != str)
 			{
-				animatronicUnservable = GameObject.Find(str + "0" + curState + string.Empty);
+				animatronicUnservable = GameObject.Find(str + "0" + curState);
 				animatronicDataUnservable = ((dataAnimatronic)animatronicUnservable.GetComponent(typeof(dataAnimatronic)));
-				if (((animatronicDataUnservable.currentlyShown && animatronicDataUnservable.positionConflicts != string.Empty)))
+				if (animatronicDataUnservable.currentlyShown && animatronicDataUnservable.positionConflicts != string.Empty)
 				{
-					animCurStateConf_Array = animatronicDataUnservable.positionConflicts.Split(","[0]);
+					animCurStateConf_Array = animatronicDataUnservable.positionConflicts.Split(',');
 					foreach (string animCurStateConf in animCurStateConf_Array)
 					{
 						Debug.Log("   " + animChange + " Compare With " + animCurStateConf);
@@ -699,7 +692,7 @@ public class systemAnimatronics : MonoBehaviour
 		}
 		// This blocks leaving a lit position while that side's door is open, so a lit animatronic
 		// at an open door stays in view.
-		if (((controllerLight.leftLightActive && animSides[curIdx] == "left") && animData.isAtLight))
+		if (controllerLight.leftLightActive && animSides[curIdx] == "left" && animData.isAtLight)
 		{
 			if (!controllerDoor.closeLeftDoor)
 			{
@@ -709,7 +702,7 @@ public class systemAnimatronics : MonoBehaviour
 		}
 		else
 		{
-			if (((controllerLight.rightLightActive && animSides[curIdx] == "right") && animData.isAtLight))
+			if (controllerLight.rightLightActive && animSides[curIdx] == "right" && animData.isAtLight)
 			{
 				if (!controllerDoor.closeRightDoor)
 				{
@@ -727,10 +720,9 @@ public class systemAnimatronics : MonoBehaviour
 			// Resetting the cycle count after a real move makes the new state's minCycles delay
 			// apply from now.
 			currentCycles[curIdx] = 0;
-			animatronicDestination = GameObject.Find(animChange + "0" + curState + string.Empty);
-			dataAnimatronic animatronicDataDest = null;
-			animatronicDataDest = ((dataAnimatronic)animatronicDestination.GetComponent(typeof(dataAnimatronic)));
-			if (((controllerLight.leftLightActive && animSides[curIdx] == "left") && animatronicDataDest.isAtLight))
+			animatronicDestination = GameObject.Find(animChange + "0" + curState);
+			dataAnimatronic animatronicDataDest = ((dataAnimatronic)animatronicDestination.GetComponent(typeof(dataAnimatronic)));
+			if (controllerLight.leftLightActive && animSides[curIdx] == "left" && animatronicDataDest.isAtLight)
 			{
 				bufferLog = bufferLog + (" **LL ON, cannot go " + curState);
 				curState = prevState;
@@ -738,7 +730,7 @@ public class systemAnimatronics : MonoBehaviour
 			}
 			else
 			{
-				if (((controllerLight.rightLightActive && animSides[curIdx] == "right") && animatronicDataDest.isAtLight))
+				if (controllerLight.rightLightActive && animSides[curIdx] == "right" && animatronicDataDest.isAtLight)
 				{
 					bufferLog = bufferLog + (" **RL ON, cannot go " + curState);
 					curState = prevState;
@@ -824,8 +816,7 @@ public class systemAnimatronics : MonoBehaviour
 
 	public virtual void toggleRenderers(GameObject obj, bool tog)
 	{
-		Renderer[] renders = null;
-		renders = obj.GetComponentsInChildren<Renderer>();
+		Renderer[] renders = obj.GetComponentsInChildren<Renderer>();
 		foreach (Renderer thisRend in renders)
 		{
 			thisRend.enabled = tog;
@@ -835,8 +826,7 @@ public class systemAnimatronics : MonoBehaviour
 
 	public virtual void toggleLights(GameObject obj, bool tog)
 	{
-		Light[] lights = null;
-		lights = obj.GetComponentsInChildren<Light>();
+		Light[] lights = obj.GetComponentsInChildren<Light>();
 		foreach (Light thisLight in lights)
 		{
 			thisLight.enabled = tog;

@@ -27,7 +27,7 @@ public class systemControls : MonoBehaviour {
         // Outside scene 1 the static camera state is cleared so a previous scene's monitor does
         // not carry over.
         if(systemGame._sceneNumber!=1) {
-            Debug.Log(("CONTROLS: Reset cam system to inactive!"));
+            Debug.Log("CONTROLS: Reset cam system to inactive!");
             controllerSurveillance.cameraSystemActive = false;
             controllerSurveillance.cameraActive = 0;
         }
@@ -63,6 +63,4 @@ public class systemControls : MonoBehaviour {
         if(Input.GetMouseButtonDown(0)) 
 			actionAuxPressed = true;
 	}
-
-	public virtual void Main () {}
 }

@@ -69,7 +69,7 @@ public class systemFoxy : MonoBehaviour {
 		killLight.enabled   = false;
 		// Splits the comma-separated names, dropping empty ones, so an empty list checks no one;
 		// each entry must name an existing object with a dataAnimatronic component.
-		conflictAnimList    = (UnityScript.Lang.Array)conflictAnims.Split(new char[] {","[0]}, StringSplitOptions.RemoveEmptyEntries);
+		conflictAnimList    = (UnityScript.Lang.Array)conflictAnims.Split(new char[] {','}, StringSplitOptions.RemoveEmptyEntries);
 		// Restarting at state 0 also redraws the closed curtain and clears the stage timer.
 		StartCoroutine(processStateChange(0));
 	}
@@ -86,7 +86,7 @@ public class systemFoxy : MonoBehaviour {
 			// The draw timer is reset so no movement is rolled while another kill or the game end
 			// is in progress.
 			if(systemGame.gameState == 2 || systemNightmare.imKillingHim || systemNightmareSequence._sequenceNumber != 0) {
-				Debug.Log(("FOXY ABORT! Nightmare is killing or game is over!"));
+				Debug.Log("FOXY ABORT! Nightmare is killing or game is over!");
 				countNextDraw = 0;
 				return;
 			}
@@ -94,11 +94,11 @@ public class systemFoxy : MonoBehaviour {
 			// The first move waits waitToStart seconds, later ones waitEachState seconds.
 			if( animState == 0 && stateHeldFor >= waitToStart ) {
 				go = true;
-				Debug.Log(("FOXY Reaches Start Threshold, GO!"));
+				Debug.Log("FOXY Reaches Start Threshold, GO!");
 			} else if( animState > 0 && stateHeldFor >= waitEachState ) {
 				go = true;
-				Debug.Log(("FOXY Reaches State Threshold, no issues, GO!"));
-			} else Debug.Log(("FOXY On Hold For " + stateHeldFor));
+				Debug.Log("FOXY Reaches State Threshold, no issues, GO!");
+			} else Debug.Log("FOXY On Hold For " + stateHeldFor);
 			
 			if(go) {
 					int state = 0;
@@ -109,10 +109,10 @@ public class systemFoxy : MonoBehaviour {
 					// from stage 2 on.
 					if(controllerSurveillance.cameraActive == 6) {
 						if(animState < 2){
-							Debug.Log(("FOXY: Ah man that stupid player is staring at me, I feel shy"));
+							Debug.Log("FOXY: Ah man that stupid player is staring at me, I feel shy");
 							un = 1;
 						} else {
-							Debug.Log(("FOXY: Ah man that stupid player is staring at me, I'm frozen"));
+							Debug.Log("FOXY: Ah man that stupid player is staring at me, I'm frozen");
 							un = 0;
 						}
 					}
@@ -120,7 +120,7 @@ public class systemFoxy : MonoBehaviour {
 					// noMoving forces 100 so no roll passes.
 					state =  (int)sysRandom.Range(0,100);
 					if(noMoving) state = 100;
-					Debug.Log(("FOXY (" + animState +") Activity Draw (" + state + "/" + un + ") "));
+					Debug.Log("FOXY (" + animState +") Activity Draw (" + state + "/" + un + ") ");
 					if(state < un) {
 						GameObject go1     = null; 
 						dataAnimatronic dat   = null;
@@ -129,15 +129,14 @@ public class systemFoxy : MonoBehaviour {
 						// check if there's any conflicting animatronics in front of the door let's go.
 						// if not run state, else, /peek 
 						if(animState == 2) {
-							foreach (object conflictAnim in conflictAnimList) {
-								string conflictAnim_ss = (string)conflictAnim;
-								go1 = GameObject.Find(conflictAnim_ss);
+							foreach (string conflictAnim in conflictAnimList) {
+								go1 = GameObject.Find(conflictAnim);
 								dat = (dataAnimatronic)go1.GetComponent(typeof(dataAnimatronic));
 								if(dat.currentlyShown) {
-									Debug.Log(("FOXY Coast not clear: " + conflictAnim + " in the way!"));
+									Debug.Log("FOXY Coast not clear: " + conflictAnim + " in the way!");
 									noGoGo = true;
 								} else
-									Debug.Log(("FOXY: " + conflictAnim + " not in my way!"));
+									Debug.Log("FOXY: " + conflictAnim + " not in my way!");
 							}
 						}
 						
@@ -146,10 +145,10 @@ public class systemFoxy : MonoBehaviour {
 							go1       = GameObject.Find("cameraSurv06");
 							drawLight = (controllerCameraSurveillance)go1.GetComponent(typeof(controllerCameraSurveillance));
 							drawLight.killLightFor = 2; // larger ghosting
-							Debug.Log(("FOXY Runs a state change!"));
+							Debug.Log("FOXY Runs a state change!");
 							StartCoroutine(processStateChange(animState+1));
 						} else
-                                Debug.Log(("FOXY state change aborted!"));
+                                Debug.Log("FOXY state change aborted!");
 					}
 				}
 			countNextDraw = 0;
@@ -165,7 +164,7 @@ public class systemFoxy : MonoBehaviour {
 					// attempt.
 					if(killAttemptCount == 0) {
 						toggleRenderers(foxyStateRun,false);
-						Debug.Log(("FOXY Wants to Kill, Door CLOSED; Wait!"));
+						Debug.Log("FOXY Wants to Kill, Door CLOSED; Wait!");
                   		foxyStateKill.audio.clip = audioDoorBang;
                         foxyStateKill.audio.Play();
 						
@@ -176,7 +175,7 @@ public class systemFoxy : MonoBehaviour {
 					if(killAttemptCount > killThreshold) {
 						foxyStateKill.audio.Stop();
 						doorDamage += doorDamageInc;
-						Debug.Log(("FOXY Cannot Kill, Retreat; Next Knock " + doorDamage + " power pts per sec"));
+						Debug.Log("FOXY Cannot Kill, Retreat; Next Knock " + doorDamage + " power pts per sec");
 						resetFoxy();
 					} else
 						systemPower.consExternal = doorDamage * Time.deltaTime;
@@ -184,7 +183,7 @@ public class systemFoxy : MonoBehaviour {
 					// killInitiated keeps the kill transition from starting more than once while
 					// the door is open.
 					if(!killInitiated) {
-						Debug.Log(("FOXY Wants to Kill, GO!"));
+						Debug.Log("FOXY Wants to Kill, GO!");
                   		foxyStateKill.audio.Stop();
 						killInitiated = true;
 						killLight.enabled = true;
@@ -226,7 +225,7 @@ public class systemFoxy : MonoBehaviour {
 	toggleRenderers( foxyStateRun, false);
 	toggleRenderers( foxyStateKill, false);
 	
-	switch ((nState)) {
+	switch (nState) {
 			case 0:
 				curtainState00.renderer.enabled = true;
 				toggleRenderers( curtainState00, true);
@@ -273,6 +272,4 @@ public class systemFoxy : MonoBehaviour {
 		stateHeldFor = 0;
 
 	}
-	
-	public virtual void Main () {}
 }

@@ -483,8 +483,7 @@ public partial class systemNightmare : MonoBehaviour {
             // hides every golden freddy flicker object before the death animatronic shows.
             toggleRenderers(gfDeath, true);
             toggleLights(gfDeath, true);
-            int la = 0;
-            nightmareGoldenFreddyFlicker(false, la, true);
+            nightmareGoldenFreddyFlicker(false, 0, true);
             gfDeath.audio.Play();
             systemGame.gameOverDelay = 5;
             systemGame.gameState = 2;
@@ -665,8 +664,7 @@ public partial class systemNightmare : MonoBehaviour {
         // halluLev 2 (full apparition) also shows the main golden freddy with the aux flicker. It
         // is recomputed each frame from gfHalluMajor.
         if (gfHallu > 0) {
-            int halluLev;
-            halluLev = 1;
+            int halluLev = 1;
             if (gfHalluMajor) halluLev = 2;
 
             gfHallu -= Time.deltaTime;
@@ -863,8 +861,7 @@ public partial class systemNightmare : MonoBehaviour {
                         Debug.Log("GF: ACTIVITY DID NOT PASS! GAME OVER! (" + deathActivityEnd + ", " + deathActivityStart + ", " + diff + "," + deathActivityTolerance + ")");
                         toggleRenderers(gfDeath, true);
                         toggleLights(gfDeath, true);
-                        int lev = 0;
-                        nightmareGoldenFreddyFlicker(false, lev, true);
+                        nightmareGoldenFreddyFlicker(false, 0, true);
                         gfDeath.audio.Play();
                         systemGame.gameOverDelay = 5;
                         systemGame.gameState = 2;

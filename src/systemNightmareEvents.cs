@@ -870,16 +870,14 @@ public partial class systemNightmare : MonoBehaviour {
     }
 
     public void toggleRenderers(GameObject obj, bool tog) {
-        Renderer[] rends = null;
-        rends = obj.GetComponentsInChildren<Renderer>();
+        Renderer[] rends = obj.GetComponentsInChildren<Renderer>();
         foreach (Renderer r in rends) {
             r.enabled = tog;
         }
     }
 
     public void toggleLights(GameObject obj, bool tog) {
-        Light[] lights = null;
-        lights = obj.GetComponentsInChildren<Light>();
+        Light[] lights = obj.GetComponentsInChildren<Light>();
         foreach (Light l in lights) {
             l.enabled = tog;
         }

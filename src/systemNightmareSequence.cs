@@ -154,7 +154,6 @@ public class systemNightmareSequence : MonoBehaviour
 		if (sequenceRunning) //first wait condition, for waiting till it is time to fire off cutscene
 		{
 			float tmpMaxVal = 0;
-			GameObject tmpGO = null;
 
 			sequenceCounter += Time.deltaTime; //keep track of how long we've been on this sequence
 
@@ -261,12 +260,12 @@ public class systemNightmareSequence : MonoBehaviour
 			string[] tmpArrX;
 			// Splits on commas only. Tokens are not trimmed, so "00, 01" clears group 00 but
 			// ignores " 01".
-			tmpArrX = tmpClear.Split((","[0]));
-			foreach(string zzz in tmpArrX)
+			tmpArrX = tmpClear.Split(',');
+			foreach(string clearNumber in tmpArrX)
 			{				
-				Debug.Log ("NSEQ: Clear sequence "+zzz);
+				Debug.Log ("NSEQ: Clear sequence "+clearNumber);
 				// Only "00" to "04" are recognised. Other tokens, including "05", clear nothing.
-				switch(zzz)
+				switch(clearNumber)
 				{
 					case "00":{ toggleRenderers(sequence00Group,false); } break;
 					case "01":{ toggleRenderers(sequence01Group,false); } break;
