@@ -57,18 +57,18 @@ public class controllerVideoNoise : MonoBehaviour
     {
         float randNumX = 0;
         float randNumY = 0;
-        bool actionSave = false;
+        bool animateNoise = false;
         if (!alphaOff) {
             // Noise animates only while it is visible: alpha above 0, or with the alpha check
             // disabled.
             if (!(this.renderer.material.color.a <= 0)) {
-                actionSave = true;
+                animateNoise = true;
             }
         } else {
-            actionSave = true;
+            animateNoise = true;
         }
         if (this.renderer.enabled) {
-            if (actionSave) {
+            if (animateNoise) {
                 this.noiseYFlickerCount += Time.deltaTime;
                 this.noiseXFlickerCount += Time.deltaTime;
                 if (this.noiseYFlickerCount >= this.noiseYFlickerRate) {

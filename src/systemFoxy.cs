@@ -102,26 +102,26 @@ public class systemFoxy : MonoBehaviour {
 			
 			if(go) {
 					int state = 0;
-					float un = 0;
+					float moveChance = 0;
 					
-					un = stateChangeLikely;
+					moveChance = stateChangeLikely;
 					// Watching camera 6 drops the chance to 1 in 100 in early stages and to zero
 					// from stage 2 on.
 					if(controllerSurveillance.cameraActive == 6) {
 						if(animState < 2){
 							Debug.Log("FOXY: Ah man that stupid player is staring at me, I feel shy");
-							un = 1;
+							moveChance = 1;
 						} else {
 							Debug.Log("FOXY: Ah man that stupid player is staring at me, I'm frozen");
-							un = 0;
+							moveChance = 0;
 						}
 					}
-					// A roll below un advances; with stateChangeLikely 15, rolls 0 to 14 succeed.
+					// A roll below moveChance advances; with stateChangeLikely 15, rolls 0 to 14 succeed.
 					// noMoving forces 100 so no roll passes.
 					state =  (int)sysRandom.Range(0,100);
 					if(noMoving) state = 100;
-					Debug.Log("FOXY (" + animState +") Activity Draw (" + state + "/" + un + ") ");
-					if(state < un) {
+					Debug.Log("FOXY (" + animState +") Activity Draw (" + state + "/" + moveChance + ") ");
+					if(state < moveChance) {
 						GameObject go1     = null; 
 						dataAnimatronic dat   = null;
 						bool noGoGo         = false;
