@@ -364,50 +364,28 @@ public class controllerSurveillance : MonoBehaviour
             // Only cameras 1 to 12 have a map texture; higher numbers keep the previous map.
             if (camNumber == 1) {
                 mapPlane.renderer.material.SetTexture("_MainTex", mapCam01);
-            } else {
-                if (camNumber == 2) {
-                    mapPlane.renderer.material.SetTexture("_MainTex", mapCam02);
-                } else {
-                    if (camNumber == 3) {
-                        mapPlane.renderer.material.SetTexture("_MainTex", mapCam03);
-                    } else {
-                        if (camNumber == 4) {
-                            mapPlane.renderer.material.SetTexture("_MainTex", mapCam04);
-                        } else {
-                            if (camNumber == 5) {
-                                mapPlane.renderer.material.SetTexture("_MainTex", mapCam05);
-                            } else {
-                                if (camNumber == 6) {
-                                    mapPlane.renderer.material.SetTexture("_MainTex", mapCam06);
-                                } else {
-                                    if (camNumber == 7) {
-                                        mapPlane.renderer.material.SetTexture("_MainTex", mapCam07);
-                                    } else {
-                                        if (camNumber == 8) {
-                                            mapPlane.renderer.material.SetTexture("_MainTex", mapCam08);
-                                        } else {
-                                            if (camNumber == 9) {
-                                                mapPlane.renderer.material.SetTexture("_MainTex", mapCam09);
-                                            } else {
-                                                if (camNumber == 10) {
-                                                    mapPlane.renderer.material.SetTexture("_MainTex", mapCam10);
-                                                } else {
-                                                    if (camNumber == 11) {
-                                                        mapPlane.renderer.material.SetTexture("_MainTex", mapCam11);
-                                                    } else {
-                                                        if (camNumber == 12) {
-                                                            mapPlane.renderer.material.SetTexture("_MainTex", mapCam12);
-                                                        }
-                                                    }
-                                                }
-                                            }
-                                        }
-                                    }
-                                }
-                            }
-                        }
-                    }
-                }
+            } else if (camNumber == 2) {
+                mapPlane.renderer.material.SetTexture("_MainTex", mapCam02);
+            } else if (camNumber == 3) {
+                mapPlane.renderer.material.SetTexture("_MainTex", mapCam03);
+            } else if (camNumber == 4) {
+                mapPlane.renderer.material.SetTexture("_MainTex", mapCam04);
+            } else if (camNumber == 5) {
+                mapPlane.renderer.material.SetTexture("_MainTex", mapCam05);
+            } else if (camNumber == 6) {
+                mapPlane.renderer.material.SetTexture("_MainTex", mapCam06);
+            } else if (camNumber == 7) {
+                mapPlane.renderer.material.SetTexture("_MainTex", mapCam07);
+            } else if (camNumber == 8) {
+                mapPlane.renderer.material.SetTexture("_MainTex", mapCam08);
+            } else if (camNumber == 9) {
+                mapPlane.renderer.material.SetTexture("_MainTex", mapCam09);
+            } else if (camNumber == 10) {
+                mapPlane.renderer.material.SetTexture("_MainTex", mapCam10);
+            } else if (camNumber == 11) {
+                mapPlane.renderer.material.SetTexture("_MainTex", mapCam11);
+            } else if (camNumber == 12) {
+                mapPlane.renderer.material.SetTexture("_MainTex", mapCam12);
             }
             // The camera object must carry controllerCameraSurveillance for its title.
             camData = (controllerCameraSurveillance)camera.GetComponent(typeof(controllerCameraSurveillance));
